@@ -9,7 +9,7 @@ namespace SubtitleAPI.NET.Utils
     internal static class EncodingUtils
     {
         public const long MaxLength = 10*1000*1000;
-        public static readonly Encoding DefaultEncoding = Encoding.GetEncoding("windows-1252");
+        public static readonly Encoding DefaultEncoding = CodePagesEncodingProvider.Instance.GetEncoding("windows-1252");
         public static readonly Encoding SafeEncoding = Encoding.UTF8;
 
         public static Encoding GetFileEncoding(string srcFile)
