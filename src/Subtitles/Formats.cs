@@ -45,6 +45,7 @@ namespace SubtitleAPI.NET.Subtitles
             // Each extension maps to the one index that uses it, or to null once a second format
             // shares it.
             var aliasCheck = new Dictionary<string, int?>(StringComparer.CurrentCultureIgnoreCase);
+            aliasCheck[All[0].Ext] = 0;
             for (int i = 1; i <= formatCount; i++)
             {
                 int formatBufferLen = name.Capacity;
