@@ -45,9 +45,7 @@ namespace SubtitleAPI.NET.Utils
             // The whole file is read before it is opened for writing, so srcFile and dstFile may
             // be the same path.
             byte[] bytes = File.ReadAllBytes(srcFile);
-            // OpenWrite does not truncate the file. If the new content is shorter than the old,
-            // the old tail bytes remain.
-            using (var fs = File.OpenWrite(dstFile))
+            using (var fs = File.Create(dstFile))
             {
                 var data = srcEncoding.IsEqualTo(dstEncoding)
                     ? bytes

@@ -88,14 +88,16 @@ namespace SubtitleAPI.NET.Tests
         }
 
         [Fact]
-        public void ConvertingAUtf16FileKeepsItsEncodingAndBom()
+        public void ConvertingAUtf16FileKeepsItsEncodingAndBomWithNothingAfterTheText()
         {
-            string text = "1\n00:00:01,000 --> 00:00:02,000\nHello world\n\n";
+            // Mostly CJK: shorter in UTF-16 than in the UTF-8 file that the native library writes first.
+            string line = string.Concat(Enumerable.Repeat("日本語の字幕です。これは長い行です。", 3));
+            string text = "1\n00:00:01,000 --> 00:00:02,000\n" + line + "\n\n";
             string src = Write("a.srt", Encoding.Unicode.GetPreamble().Concat(Encoding.Unicode.GetBytes(text)).ToArray());
             string dst = Path.Combine(dir, "b.sub");
             using (var info = Formats.GetFileFormat(src))
                 Convert.SaveAs(info, null, dst, null, Formats.FindFormat("3"));
-            byte[] expected = Encoding.Unicode.GetBytes("00:00:01.00,00:00:02.00\nHello world\n\n");
+            byte[] expected = Encoding.Unicode.GetBytes("00:00:01.00,00:00:02.00\n" + line + "\n\n");
             Assert.Equal(new byte[] { 0xFF, 0xFE }.Concat(expected), File.ReadAllBytes(dst));
         }
 
