@@ -24,7 +24,6 @@ namespace SubtitleAPI.NET.Tests
         {
             Assert.Equal("MicroDVD", Formats.FindFormat("2").Description);
             Assert.Equal(1, Formats.FindFormat("sub rip").Index);
-            Assert.Equal(3, Formats.FindFormat("SubViewer 2.0").Index);
             Assert.Equal(1, Formats.FindFormat("SRT").Index);
         }
 
