@@ -2,7 +2,6 @@ using SubtitleAPI.NET;
 using SubtitleAPI.NET.Subtitles;
 using static System.Console;
 
-// Converts a subtitle file: Example <source file> <target format: name, alias or index> <target file> [fps]
 if (args.Length < 3)
 {
     Error.WriteLine("usage: <source file> <target format: name, alias or index> <target file> [fps]");

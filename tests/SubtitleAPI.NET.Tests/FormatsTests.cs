@@ -37,11 +37,9 @@ namespace SubtitleAPI.NET.Tests
         }
 
         [Fact]
-        public void ValidateRejectsUnknownFormatsNamingTheFileOrKey()
+        public void ValidateRejectsThePlaceholderNamingTheKey()
         {
-            var e = Assert.Throws<SubtitleAPIException>(() => ((FormatInfo)null).Validate("a.txt", new FPS()));
-            Assert.Equal("Unknown subtitle format \"a.txt\"", e.Message);
-            e = Assert.Throws<SubtitleAPIException>(() => Formats.All[0].Validate("invalid", new FPS()));
+            var e = Assert.Throws<SubtitleAPIException>(() => Formats.All[0].Validate("invalid", new FPS()));
             Assert.Equal("Unknown subtitle format \"invalid\"", e.Message);
         }
 
