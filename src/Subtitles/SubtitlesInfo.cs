@@ -93,7 +93,15 @@ namespace SubtitleAPI.NET.Subtitles
                     // Unicode files that are not UTF-8 are copied to a temporary file in UTF-8 for
                     // the native library. Dispose deletes that copy.
                     trueFileName = Path.GetTempFileName();
-                    EncodingUtils.ConvertFile(false, encoding, SafeEncoding, fileName, trueFileName);
+                    try
+                    {
+                        EncodingUtils.ConvertFile(false, encoding, SafeEncoding, fileName, trueFileName);
+                    }
+                    catch
+                    {
+                        FileUtils.Delete(trueFileName);
+                        throw;
+                    }
                 }
             }
             else

@@ -17,7 +17,7 @@ namespace SubtitleAPI.NET.Utils
             // The buffer is filled with spaces, so a file shorter than 5 bytes cannot match a BOM
             // by accident.
             byte[] buffer = Enumerable.Repeat((byte)32, 5).ToArray();
-            using (var fs = new FileStream(srcFile, FileMode.Open))
+            using (var fs = new FileStream(srcFile, FileMode.Open, FileAccess.Read))
             {
                 fs.Read(buffer, 0, buffer.Length);
             }
