@@ -91,17 +91,8 @@ namespace SubtitleAPI.NET.Subtitles
                 if (touch)
                 {
                     // Unicode files that are not UTF-8 are copied to a temporary file in UTF-8 for
-                    // the native library. Dispose deletes that copy.
+                    // the native library, in the try below. Dispose deletes that copy.
                     trueFileName = Path.GetTempFileName();
-                    try
-                    {
-                        EncodingUtils.ConvertFile(false, encoding, SafeEncoding, fileName, trueFileName);
-                    }
-                    catch
-                    {
-                        FileUtils.Delete(trueFileName);
-                        throw;
-                    }
                 }
             }
             else
@@ -109,6 +100,8 @@ namespace SubtitleAPI.NET.Subtitles
 
             try
             {
+                if (touch)
+                    EncodingUtils.ConvertFile(false, encoding, SafeEncoding, fileName, trueFileName);
                 var formatName = Imports.GetFileFormat(trueFileName);
                 // The native result is an int. It is passed as a string so that FindFormat treats
                 // it as an index, and index 0 or an unknown index gives null.
