@@ -46,11 +46,8 @@ namespace SubtitleAPI.NET
         [DllImport(Imports.SubtitleAPI, EntryPoint="GetFormatName")]
         public static extern void GetFormatName(int Index, [Out] StringBuilder Name, ref Int32 BufferLen);
 
-        /// <summary>
-        /// BufferLen1 and BufferLen2 are the capacities of Description and Extensions.
-        /// </summary>
         [DllImport(Imports.SubtitleAPI, EntryPoint="GetFormatInformation")]
-        public static extern Boolean GetFormatInformation(int Index, [Out] StringBuilder Description, [Out] StringBuilder Extensions, ref int BufferLen1, ref int BufferLen2);
+        public static extern Boolean GetFormatInformation(int Index, [Out] StringBuilder Description, [Out] StringBuilder Extensions, ref int DescriptionBufferLen, ref int ExtensionsBufferLen);
 
         [DllImport(Imports.SubtitleAPI, EntryPoint="IsFrameBased")]
         public static extern Boolean IsFrameBased(int FormatIndex);
