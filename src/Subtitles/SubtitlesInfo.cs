@@ -102,10 +102,10 @@ namespace SubtitleAPI.NET.Subtitles
             {
                 if (touch)
                     EncodingUtils.ConvertFile(false, encoding, SafeEncoding, fileName, trueFileName);
-                var formatName = Imports.GetFileFormat(trueFileName);
+                var formatIndex = Imports.GetFileFormat(trueFileName);
                 // The native result is an int. It is passed as a string so that FindFormat treats
                 // it as an index, and index 0 or an unknown index gives null.
-                FormatInfo format = getSubtitlesFormat(formatName.ToString());
+                FormatInfo format = getSubtitlesFormat(formatIndex.ToString());
                 return new SubtitlesInfo(fileName, trueFileName, encoding, format);
             }
             catch
