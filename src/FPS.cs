@@ -22,7 +22,7 @@ namespace SubtitleAPI.NET
         /// <summary>
         /// Default value
         /// </summary>
-        public const float Default = 23.976f;
+        public const float Default = NTSC;
         /// <summary>
         /// Minimal value
         /// </summary>
