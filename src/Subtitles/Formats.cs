@@ -56,7 +56,7 @@ namespace SubtitleAPI.NET.Subtitles
                 // The first time an extension is seen it stores its index; any repeat turns it
                 // into null. Invalid formats share the same placeholder extension, so slot 0 and
                 // every failed entry take part here too.
-                aliasCheck[cur.Ext] = aliasCheck.ContainsKey(cur.Ext) ? (int?)null : i;
+                aliasCheck[cur.Ext] = aliasCheck.ContainsKey(cur.Ext) ? null : i;
             }
 
             // Only a format with an extension shared by no other format gets that extension as its
