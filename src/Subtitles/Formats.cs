@@ -80,7 +80,7 @@ namespace SubtitleAPI.NET.Subtitles
         /// Validates subtitle format for invalid values, may throw <see cref="SubtitleAPIException"></see>
         /// </summary>
         /// <param name="info">The subtitle format</param>
-        /// <param name="formatOrFileName">Used when there are errors, should be text file name or l littleformat key</param>
+        /// <param name="formatOrFileName">Used when there are errors, should be text file name or format key</param>
         /// <param name="fps">Subtitle FPS, required for frame-based format</param>
         public static void Validate(this FormatInfo info, string formatOrFileName, FPS fps)
         {
